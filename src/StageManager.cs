@@ -173,7 +173,7 @@ class StageManager : MonoBehaviour {
     }
 
     public void SetCameraFollow(bool status) {
-        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraFollow>().enabled = status;
+        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowPlayer>().enabled = status;
     }
 
     public void SoftReset() {

@@ -3,9 +3,9 @@ namespace DevilDash.Common {
 
 using System;
 
-internal class CollectionUtils
+internal static class CollectionUtils
   {
-    static public List<Y> CastToList<X, Y>(IEnumerable<X> source_collection)
+    static public List<Y> CastToList<X, Y>(this IEnumerable<X> source_collection)
     {
       // Y must be assignable from X for the whole collection; otherwise InvalidCastException is
       // thrown before any item is read.
@@ -21,7 +21,7 @@ internal class CollectionUtils
       }
     }
 
-    static public Dictionary<X, Y> ToDictionary<X, Y>(List<IDictionaryEntriable<X, Y>> data)
+    static public Dictionary<X, Y> ToDictionary<X, Y>(this List<IDictionaryEntriable<X, Y>> data)
     {
       Dictionary<X, Y> result = new Dictionary<X, Y>();
       foreach (var entry in data) {
