@@ -61,6 +61,11 @@ namespace DevilDash
 			}
 		}
 
+		public virtual float XPosition(GameObject spawnee)
+		{
+			return transform.position.x;
+		}
+
 		protected List<GameObject> FilterDifficulty<X>(List<GameObject> spawningList) where X : UnityEngine.Component, IDifficultiable
 		{
 			X difficulty;

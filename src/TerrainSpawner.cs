@@ -51,6 +51,11 @@ namespace DevilDash
             return (distance < TriggerDistance) && base.ShouldSpawn();
 		}
 
+		public override float XPosition(GameObject spawnee)
+		{
+			return spawnee.GetComponent<BaseSpawnee>().LeftWidth + _lastX;
+		}
+
 		public override GameObject Spawn (GameObject prototype)
 		{
 			GameObject spawnedTerrain = base.Spawn(prototype);
@@ -65,9 +70,7 @@ namespace DevilDash
 		public override void ResetState ()
 		{
 			base.ResetState ();
-			// XDifference is applied twice, once inside _startPosition and once here: Fixed with 5
-			// starts at 10, and PlayerPosition at x 2 with 5 starts at 12.
-			_lastX = _startPosition() + StartConfig.XDifference;
+			_lastX = _startPosition();
 		}
 	}
 }
