@@ -18,13 +18,13 @@ namespace DevilDash
 
         bool addBuff(BaseBuff buff)
         {
-            // RemainingDuration is taken from Duration before OnBuffAdding runs, so a handler that
-            // changes Duration does not change this timer.
-            buff.RemainingDuration = buff.Duration;
             if(OnBuffAdding != null)
             {
                 OnBuffAdding(buff, this.gameObject);
             }
+            // RemainingDuration is taken from Duration after OnBuffAdding runs, so a handler that
+            // changes Duration changes this timer.
+            buff.RemainingDuration = buff.Duration;
 
             buff.OnBuffAdded(this.gameObject);
             buffList.Add(buff);

@@ -48,12 +48,11 @@ namespace DevilDash{
 
 				if(monster != null)
 				{
-					// Damage lands first, so life steal uses the health remaining after the hit
-					// and only applies to a monster that survived it.
-					monster.Hurt(ShieldDamage,DamageType.Pure);
-
+					// Life steal uses the monster's health before the hit lands.
 					if (LifeStealRate > 0f && monster.health > 0)
 						lifeSteal( monster );
+
+					monster.Hurt(ShieldDamage,DamageType.Pure);
 
 				}
 			}

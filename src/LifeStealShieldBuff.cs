@@ -14,9 +14,9 @@ namespace DevilDash
             ElectricShield[] shields = target.GetComponentsInChildren<ElectricShield>();
             foreach (var shield in shields)
             {
-                // Subtracted on add and added back on remove, so each add needs exactly one remove
+                // Added on add and subtracted on remove, so each add needs exactly one remove
                 // to restore the rate.
-                shield.LifeStealRate -= LifeStealRate;
+                shield.LifeStealRate += LifeStealRate;
             }
         }
 
@@ -26,7 +26,7 @@ namespace DevilDash
             ElectricShield[] shields = target.GetComponentsInChildren<ElectricShield>();
             foreach (var shield in shields)
             {
-                shield.LifeStealRate += LifeStealRate;
+                shield.LifeStealRate -= LifeStealRate;
             }
         }
     }

@@ -118,6 +118,11 @@ namespace DevilDash {
 						return this;
 				}
 
+				public override void Start ()
+				{
+						renMonster = GetComponent<SpriteRenderer> ();
+				}
+
 				protected virtual void FixedUpdate ()
 				{
 						// Health of exactly 1 switches to the damaged sprite.

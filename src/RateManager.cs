@@ -34,6 +34,7 @@ namespace DevilDash
         public void OnClickStarToRate(int _number)
         {
             SoundManager.Current.PlayIgnoreTimeScale(buttonClicked,"Button");
+            PlayerPrefs.SetInt("rated", 1);
             foreach(Transform _child in starGrid) {
                 // Star children must be named with integers, or int.Parse throws. Stars up to the
                 // chosen number turn white.

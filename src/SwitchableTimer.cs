@@ -56,9 +56,9 @@ public class SwitchableTimer {
         return true; // State changed
     }
     public void Reset() {
-        // Clears times but keeps the current state name, so it is not re-entered on a later
-        // Switch.
+        // Clears times and the current state, so any state can be entered on a later Switch.
         states.Clear();
+        currentState = string.Empty;
     }
 
 
