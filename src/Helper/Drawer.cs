@@ -34,6 +34,8 @@ namespace DevilDash.Helper
 								lineRenderer.SetPosition (current, pos);
 								current++;
 						}
+						// The last vertex closes the circle on the first point.
+						lineRenderer.SetPosition (current, new Vector3 (r, 0, 0) + o.transform.position);
 				}
 		}
 }
