@@ -90,7 +90,7 @@ namespace DevilDash
 
 		public void Jump ()
 		{
-			if (_landed && rigidbody2D.velocity.y == 0f) {
+			if (_landed && rigidbody2D.velocity.y == 0f && !_health.isDied) {
 				_landed = false;
 				rigidbody2D.velocity = new Vector2 (rigidbody2D.velocity.x, jumpSpeed);
 			}
