@@ -81,6 +81,9 @@ namespace DevilDash
 
 		public void Fire ()
 		{
+			if (_health.isDied) {
+				return;
+			}
 			if (PrimaryWeapon != null) {
 				PrimaryWeapon.Fire ();
 			} else {

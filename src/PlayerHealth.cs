@@ -28,10 +28,14 @@ namespace DevilDash
 		}
 
 		/// <summary>
-		/// Never above maxHealth; a negative amount takes health away.
+		/// Never above maxHealth; a negative amount takes health away. A dead character is not
+		/// healed.
 		/// </summary>
 		public void Heal (int amount)
 		{
+			if (isDied) {
+				return;
+			}
 			health += amount;
 			if (health > maxHealth) {
 				health = maxHealth;

@@ -287,7 +287,11 @@ namespace DevilDash.Tests
             At = new Vector3(At.x, -5);
             Play("wait 0.02");
             Assert.Equal((true, 0), (health.isDied, health.health));
-            Play("wait 2");
+            health.Heal(1);
+            Play("press Fire", "wait 0.02");
+            Assert.Equal(0, health.health);
+            Assert.Empty(Object.FindObjectsOfType<Rocket>());
+            Play("wait 1.98");
             Assert.Equal(StageState.Defeated, stage.CurrentStage.State);
             Play("wait 1");
             Assert.Equal((score.ToString("00000") + "M", "#1"), (Label("GameOverScore"), Label("GameOverRank")));
