@@ -209,6 +209,8 @@ public static class Scenes
         T MakeGun<T>(string name, Transform parent, BaseMissile bullet, float cooldown, Action<T> set) where T : Gun, new()
         {
             GameObject gun = parent == null ? Root(name) : Obj(name, parent, 0.5f, 0.2f);
+            // The Shoot clip's event takes the muzzle effect away.
+            Add<Animator>(gun, animator => animator.Events.Add(new AnimatorEvent { trigger = "Shoot", message = "RemoveFiringEffect", time = 0.1f }));
             return Add<T>(gun, made => { made.Bullet = bullet; made.Cooldown = cooldown; made.shootEff = muzzle; set(made); });
         }
         Gun[] guns = {

@@ -92,7 +92,9 @@ namespace DevilDash.Tests
             Assert.Equal(20, rocket.rigidbody2D.velocity.x);
             Assert.Same(Runner, rocket.Shooter);
             Assert.NotNull(Runner.transform.Find("DefaultGun/MuzzleFlash(Clone)"));
-            Play("wait 0.3", "press Fire");
+            Play("wait 0.1");
+            Assert.Null(Runner.transform.Find("DefaultGun/MuzzleFlash(Clone)"));
+            Play("wait 0.2", "press Fire");
             Assert.Equal(2, Object.FindObjectsOfType<Rocket>().Length);
 
             Gun[] guns = Find<PlatformGroupSpawner>().SpawningList.SelectMany(g => g.GetComponentsInChildren<GunItem>()).Select(item => item.Buff.NewWeapon).ToArray();

@@ -54,15 +54,35 @@ namespace UnityEngine
         /// <summary>The bools set (the stand-in's own, for a reader).</summary>
         public Dictionary<string, bool> Bools = new Dictionary<string, bool>();
 
+        /// <summary>Messages a scene attaches to triggers, as a clip's events are (the stand-in's
+        /// own).</summary>
+        public List<AnimatorEvent> Events = new List<AnimatorEvent>();
+
+        /// <summary>Each event of the trigger is sent to the object's scripts its time later.</summary>
         public void SetTrigger(string name)
         {
             Triggers.Add(name);
+            foreach (AnimatorEvent animatorEvent in Events) {
+                if (animatorEvent.trigger != name) continue;
+                foreach (Component component in owner.components) {
+                    if (component is MonoBehaviour script) script.Invoke(animatorEvent.message, animatorEvent.time);
+                }
+            }
         }
 
         public void SetBool(string name, bool value)
         {
             Bools[name] = value;
         }
+    }
+
+    /// <summary>A message sent time seconds after the trigger is set (the stand-in's own).</summary>
+    [Serializable]
+    public class AnimatorEvent
+    {
+        public string trigger;
+        public string message;
+        public float time;
     }
 
     /// <summary>A blank placeholder with a size in world units (the stand-in's own).</summary>
