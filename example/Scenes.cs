@@ -96,7 +96,7 @@ public static class Scenes
             var environment = new Environment(name);
             environments.Add(environment);
             sprites[environment] = new Dictionary<string, Sprite>();
-            foreach (var (id, width, height) in new[] { ("Ground", 10, 2), ("GroundHalf", 4, 2), ("Entrance", 24, 2), ("Platform", 6, 0.5f), ("ElectricTrap", 1, 1), ("Spikes", 1, 0.5f) }) {
+            foreach (var (id, width, height) in new[] { ("Entrance", 24, 2), ("Platform", 6, 0.5f), ("ElectricTrap", 1, 1), ("Spikes", 1, 0.5f) }) {
                 sprites[environment][id] = Art(name + id, width, height);
             }
         }
@@ -241,10 +241,10 @@ public static class Scenes
 
         entrance = Adapted(Box(Root("Entrance"), 24, 2, false), "Entrance");
         entrance.tag = "ground";
-        GameObject ground = Adapted(Box(Root("Ground", 0, -1), 10, 2, false), "Ground");
+        GameObject ground = Box(Root("Ground", 0, -1), 10, 2, false);
         ground.tag = "ground";
         GameObject gap = Root("Gap", 0, -1);
-        foreach (float x in new[] { -3.5f, 3.5f }) Adapted(Box(Obj("GroundHalf", gap.transform, x, 0, "ground"), 4, 2, false), "GroundHalf");
+        foreach (float x in new[] { -3.5f, 3.5f }) Box(Obj("GroundHalf", gap.transform, x, 0, "ground"), 4, 2, false);
         grounds = new List<GameObject> { Spawnee<DevilDash.Terrain>(ground), Rate(Spawnee<DevilDash.Terrain>(gap), null, 0.5f) };
         backgrounds = new List<GameObject>();
         foreach (string name in EnvironmentNames) {

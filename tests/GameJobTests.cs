@@ -144,6 +144,7 @@ namespace DevilDash.Tests
             trap.transform.position = At + new Vector3(4, 0);
             ParticleSystem[] lightning = trap.GetComponent<ElectricTrap>().ListLightingEffect;
             Assert.Equal(stage.CurrentStage.Environment.Name + "ElectricTrap", trap.GetComponent<SpriteRenderer>().sprite.name);
+            Assert.All(lightning, bolt => Assert.True(bolt.isPlaying));
 
             Play("wait 3.1");
             Assert.False(trap.GetComponent<Collider2D>().enabled);

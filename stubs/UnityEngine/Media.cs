@@ -151,7 +151,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        /// <summary>Plays from the start, as the engine's play on awake does by default.</summary>
+        public bool isPlaying { get; private set; } = true;
 
         /// <summary>The Renderer on its object, added when it has none.</summary>
         public new Renderer renderer {
