@@ -40,7 +40,6 @@ public static class Scenes
         Transform ui = Obj("MenuUI").transform;
         var menu = Add<MenuEventHandle>(Obj("MenuEventHandle"));
         var rate = Add<RateManager>(Obj("RateManager"));
-        Add<MoneyDisplayer>(Label("Money", ui).gameObject);
         Add<HighScoreDisplayer>(Label("HighScore", ui).gameObject);
         Tap("Play", ui, menu.OnClickPlay);
         Tap("Shop", ui, menu.OnClickShop);
@@ -48,12 +47,16 @@ public static class Scenes
         Tap("Rate", ui, rate.OnClickRate);
 
         GameObject shopPanel = Obj("ShopPanel", ui, -Screen.width * 2);
+        // Made after the shop's panel, so that MoneyDisplayer's Start comes after the shop's: six
+        // digits until a purchase.
+        Text money = Label("Money", ui);
+        Add<MoneyDisplayer>(money.gameObject);
         Add<Shop>(shopPanel, shop => {
             shop.ShopItemPrototype = shopRow;
             shop.ItemTitleLabel = Label("ItemTitle", shopPanel.transform);
             shop.ItemDescriptionLabel = Label("ItemDescription", shopPanel.transform);
             shop.playerMoneyLbl = Label("ShopMoney", shopPanel.transform);
-            shop.otherMoneyLbls = new Text[0];
+            shop.otherMoneyLbls = new[] { money };
             shop.purchasingSfx = Clip("Purchase");
             shop.equippingSfx = Clip("Equip");
             shop.ItemsList = goods;

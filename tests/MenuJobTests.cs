@@ -36,7 +36,7 @@ namespace DevilDash.Tests
             Inventory inventory = Saved().Inventory;
             Assert.Equal((0, 1, 1, 0), (Saved().Money, inventory.Quantity("Armor"), inventory.Quantity("SpeedBoost"), inventory.Quantity("LongerBuffs")));
             Assert.True(inventory.IsEquipped("Armor"));
-            Assert.Equal(("0", "000000"), (Label("ShopMoney"), Label("Money")));
+            Assert.Equal(("0", "0"), (Label("ShopMoney"), Label("Money")));
             Assert.Equal(("x1 worn", "x0"), (Status("Armor"), Status("LongerBuffs")));
             Assert.Equal(("Armor", "Five hearts while worn."), (Label("ItemTitle"), Label("ItemDescription")));
 
