@@ -66,8 +66,10 @@ public static class Commands
         }
     }
 
+    /// <summary>The screen as the engine draws it: the scripts not started yet have had their Start.</summary>
     public static string Describe()
     {
+        EngineHost.StartScripts();
         var text = new StringBuilder("Scene: " + EngineHost.SceneName + "\n");
         var panels = Object.FindObjectsOfType<GameObject>().Where(o => (o.name.EndsWith("Panel") || o.name.EndsWith("PopUp") || o.name == "Dimmer" || o.name == "StageCurtain")
             && Math.Abs(o.transform.localPosition.x) < Screen.width).Select(o => o.name).ToList();

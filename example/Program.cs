@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: loads the menu, then plays typed commands, one a line, until the input ends,
-/// printing after each what the player sees.
+/// printing after each what the player sees; then saves PlayerPrefs, as the engine does on quit.
 /// </summary>
 public static class Program
 {
@@ -20,5 +20,7 @@ public static class Program
             if (result != "") Console.WriteLine(result);
             Console.WriteLine(Commands.Describe());
         }
+        // The engine writes PlayerPrefs when the program quits.
+        PlayerPrefs.Save();
     }
 }

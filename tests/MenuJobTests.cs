@@ -54,6 +54,7 @@ namespace DevilDash.Tests
         {
             Menu();
             Play("tap Sound");
+            Assert.Contains("Sliders: MusicSlider 1, SoundSlider 1", Commands.Describe());
             Assert.NotNull(GameObject.Find("SoundSettingPopUp"));
             Assert.NotNull(GameObject.Find("Dimmer"));
             Play("slide MusicSlider 0.3", "wait 0.5", "slide SoundSlider 0.6");

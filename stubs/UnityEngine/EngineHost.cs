@@ -97,12 +97,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             now += Time.deltaTime;
 
-            foreach (MonoBehaviour script in Scripts()) {
-                if (!script.started && Runs(script)) {
-                    script.started = true;
-                    Call(script, "Start");
-                }
-            }
+            StartScripts();
 
             fixedTime += Time.deltaTime;
             while (fixedTime + Slack >= Time.fixedDeltaTime) {
@@ -147,6 +142,18 @@ namespace UnityEngine
             }
 
             if (pendingLoad >= 0) Load(pendingLoad);
+        }
+
+        /// <summary>Start for the scripts not started yet, as the engine does before a frame is
+        /// drawn; no time passes.</summary>
+        public static void StartScripts()
+        {
+            foreach (MonoBehaviour script in Scripts()) {
+                if (!script.started && Runs(script)) {
+                    script.started = true;
+                    Call(script, "Start");
+                }
+            }
         }
 
         /// <summary>
