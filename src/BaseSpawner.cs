@@ -85,12 +85,12 @@ namespace DevilDash
 				foreach(GameObject element in spawningList)
 				{
 					difficulty = element.GetComponent<X>();
-					if(difficulty.Difficulty > level && difficulty.Difficulty <= current_difficulty)
+					if(difficulty != null && difficulty.Difficulty > level && difficulty.Difficulty <= current_difficulty)
 					{
 						level = difficulty.Difficulty;
 					}
 				}
-				return spawningList.Where(r => r.GetComponent<X>().Difficulty == level).ToList();
+				return spawningList.Where(r => r.GetComponent<X>() != null && r.GetComponent<X>().Difficulty == level).ToList();
 			}
 			return spawningList;
 		}

@@ -41,6 +41,7 @@ namespace DevilDash.Tests
                         m.SpawnableEnvironments = new() { new Env("") };
                     }).gameObject);
                 }
+                s.SpawningList.Add(Prefab<BaseSpawnee>("Spawnee", b => b.SpawnableEnvironments = new() { new Env("") }).gameObject);
             });
             Random.seed = 1;
             for (int i = 0; i < 30; i++) spawner.Spawn(null);
