@@ -9,6 +9,7 @@ namespace UnitySampleAssets.ImageEffects
     public class Triangles : MonoBehaviour
     {
         static int currentTris = 0;
+        static int currentWidth = 0;
 
         static Mesh[] meshes = null;
 
@@ -43,10 +44,12 @@ namespace UnitySampleAssets.ImageEffects
 
         static Mesh[] GetMeshes(int totalWidth, int totalHeight)
         {
-            // Only the product width*height is compared, so a different size with the same product
-            // reuses the cache.
-            if(HasMeshes() && currentTris == totalWidth*totalHeight)
+            // The width and the product width*height together fix the size, so the cache is reused
+            // only for the same size.
+            if(HasMeshes() && currentTris == totalWidth*totalHeight && currentWidth == totalWidth)
                 return meshes;
+
+            Cleanup();
 
             // 21666 triangles are 64998 vertices, under the 65535-vertex limit of 16-bit indices.
             const int maxTrisPerMesh = 21666;
@@ -54,6 +57,7 @@ namespace UnitySampleAssets.ImageEffects
             int tris = totalWidth*totalHeight;
 
             currentTris = tris;
+            currentWidth = totalWidth;
 
             // Example: 320x240 gives 76800 triangles, so 4 meshes. The last holds 76800-64998 =
             // 11802.
