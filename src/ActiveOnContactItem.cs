@@ -29,7 +29,7 @@ namespace DevilDash
 						if (activeEffect != null) {
 								// The effect is spawned at the item's position without a parent,
 								// so it remains when the item is hidden.
-								ParticleSystem system = Instantiate (activeEffect, transform.position, Quaternion.identity) as ParticleSystem;
+								Instantiate (activeEffect, transform.position, Quaternion.identity);
 						}
 				}
 

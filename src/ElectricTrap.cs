@@ -30,12 +30,12 @@ namespace DevilDash
 			// that can do harm.
 			if (collider2D.enabled) {
 				foreach(ParticleSystem obj in ListLightingEffect) {
-					(obj as ParticleSystem).gameObject.SetActive(true);
+					obj.gameObject.SetActive(true);
 					obj.Play();
 				}
 			} else {
 				foreach(ParticleSystem obj in ListLightingEffect) {
-					(obj as ParticleSystem).gameObject.SetActive(false);
+					obj.gameObject.SetActive(false);
 
 					obj.Stop();
 				}

@@ -84,7 +84,7 @@ namespace DevilDash {
 						PlayDieSound ();
 
 						if (DiedEffect != null) {
-								GameObject effect = Instantiate (DiedEffect, new Vector3 (transform.position.x, transform.position.y, transform.position.z), Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+								GameObject effect = Instantiate (DiedEffect, transform.position, Quaternion.identity) as GameObject;
 								// The death effect removes itself after 0.41 seconds, independent
 								// of the monster being destroyed.
 								Destroy (effect, 0.41f);

@@ -14,8 +14,7 @@ class MusicAdapter : MonoBehaviour {
         get {
             UserConfiguration config = DataManager.Current.profile.UserConfig;
             // Any type other than Music reads the sound volume.
-            var volume = audioType == AudioType.Music ? config.MusicVolume : config.SoundVolume;
-            return volume;
+            return audioType == AudioType.Music ? config.MusicVolume : config.SoundVolume;
         }
     }
 

@@ -68,12 +68,11 @@ namespace DevilDash
 		public void Rise()
 		{
 			_state = STATE_RISING;
-			float delay = DURATION_RISE;
 			_animator.SetTrigger(ANIMATION_RISE);
 			gameObject.layer = 10;
 			// For DURATION_RISE (0.3 s) the state stays rising, so IsMovable is false and TryMove
 			// holds horizontal speed at zero.
-			StartCoroutine(StopRising(delay));
+			StartCoroutine(StopRising(DURATION_RISE));
 		}
 
 		private void Hide()

@@ -35,7 +35,7 @@ namespace DevilDash
 		{
 			if (BlockEffect != null)
 			{
-				ParticleSystem particleSystem = Instantiate(BlockEffect, base.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f))) as ParticleSystem;
+				Instantiate(BlockEffect, transform.position, Quaternion.identity);
 			}
 		}
 

@@ -26,7 +26,7 @@ using UnityEngine;
 
     public void Damage()
     {
-      UnityEngine.Object.Destroy(this.gameObject);
+      Destroy(this.gameObject);
     }
 
     /// <summary>adapter the environment for seamless spawn</summary>

@@ -37,7 +37,7 @@ namespace DevilDash
 		{
 			yield return new WaitForSeconds(time);
 			_animator.SetTrigger("up");
-			MoveVertical(0f - DiveSpeed);
+			MoveVertical(-DiveSpeed);
 		}
 
 		/// <summary>
