@@ -15,7 +15,7 @@ namespace DevilDash
 			                                new Vector3 (gameObject.transform.position.x + 0.4f, 
 				             						  gameObject.transform.position.y + 0.2f, 
 			                                              gameObject.transform.position.z) + FiringReposition, 
-			                                              Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			                                              Quaternion.identity) as GameObject;
 
 			PlayBulletSound (missile, Ak47_Sound);
 			missile.GetComponent<Rocket> ().Shooter = PlayerCtrl.gameObject;

@@ -15,7 +15,7 @@ namespace DevilDash {
 
 				void FireBullet ()
 				{
-						GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+						GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.identity) as GameObject;
 						PlayBulletSound (missile, Ak47_PowerUp_Sound);
 						missile.GetComponent<Rocket> ().Shooter = PlayerCtrl.gameObject;
 				}

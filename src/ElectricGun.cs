@@ -15,7 +15,7 @@ namespace DevilDash
 		protected void FireBullet()
 		{
 			// Spawned 2 units ahead and 0.2 up, plus FiringReposition.
-			GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.identity) as GameObject;
 			PlayBulletSound (missile, ElectricGun_Sound);
 			missile.GetComponent<Rocket> ().Shooter = PlayerCtrl.gameObject;
 		}

@@ -16,7 +16,7 @@ namespace DevilDash
 		public void ThrowGrenade()
 		{
 			// Spawned 2 units ahead and 0.2 up, plus the per-gun offset.
-			GameObject thrownBomb = Instantiate (Bullet.gameObject, new Vector3 (transform.position.x + 2f, transform.position.y + 0.2f, transform.position.z) + FiringReposition, Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			GameObject thrownBomb = Instantiate (Bullet.gameObject, new Vector3 (transform.position.x + 2f, transform.position.y + 0.2f, transform.position.z) + FiringReposition, Quaternion.identity) as GameObject;
 			PlayBulletSound (thrownBomb, throwingSfx);
 			thrownBomb.GetComponent<Bullet> ().Shooter = PlayerCtrl.gameObject;
 			

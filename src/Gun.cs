@@ -79,7 +79,7 @@ namespace DevilDash
 
 
 						if (shootEff != null) {															
-								lastEffect = Instantiate (shootEff, new Vector3 (transform.position.x + 2f, transform.position.y + 0.2f, transform.position.z) + FiringReposition, Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+								lastEffect = Instantiate (shootEff, new Vector3 (transform.position.x + 2f, transform.position.y + 0.2f, transform.position.z) + FiringReposition, Quaternion.identity) as GameObject;
 								// Parented so the muzzle effect moves with the gun.
 								lastEffect.transform.parent = transform;
 						}

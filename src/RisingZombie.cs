@@ -69,7 +69,7 @@ namespace DevilDash
 		{
 			_state = STATE_RISING;
 			_animator.SetTrigger(ANIMATION_RISE);
-			gameObject.layer = 10;
+			gameObject.layer = LayerUtils.Layer.ENEMY;
 			// For DURATION_RISE (0.3 s) the state stays rising, so IsMovable is false and TryMove
 			// holds horizontal speed at zero.
 			StartCoroutine(StopRising(DURATION_RISE));
@@ -79,7 +79,7 @@ namespace DevilDash
 		{
 			_state = STATE_HIDE;
 			_animator.SetTrigger(ANIMATION_HIDE);
-			gameObject.layer = 13;
+			gameObject.layer = LayerUtils.Layer.INVICIBLE_ENEMY;
 		}
 
 		protected void Awake()

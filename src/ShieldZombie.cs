@@ -74,9 +74,9 @@ namespace DevilDash
 
 		public override void Hurt(int damage = 1, DamageType type = DamageType.Bullet)
 		{
-			// Damage gets through when not defending, or when the type is neither the enum's zero
-			// value nor Fragment.
-			if (!_isDefending || type != 0 && type != DamageType.Fragment)
+			// Damage gets through when not defending, or when the type is neither Bullet nor
+			// Fragment.
+			if (!_isDefending || type != DamageType.Bullet && type != DamageType.Fragment)
 			{
 				base.Hurt(damage);
 				return;

@@ -16,7 +16,7 @@ namespace DevilDash
 
 		protected void FireBullet()
 		{
-			GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			GameObject missile = Instantiate (Bullet.gameObject, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z) + FiringReposition, Quaternion.identity) as GameObject;
 			PlayBulletSound (missile, ShotGun_Sound);
 			// The bullet prefab must carry a Rocket component for Shooter to be set.
 			missile.GetComponent<Rocket> ().Shooter = PlayerCtrl.gameObject;
