@@ -7,7 +7,7 @@ namespace DevilDash
     class BuffReceiver : MonoBehaviour
     {
         public delegate void OnBuffDelegate(BaseBuff buff, GameObject target);
-        public delegate void OnBuffsDelegate(BaseBuff buff1, BaseBuff buff2, GameObject target);
+        public delegate void OnBuffsDelegate(BaseBuff oldBuff, BaseBuff newBuff, GameObject target);
 
         public OnBuffDelegate OnBuffAdding;
         public OnBuffDelegate OnBuffRemoving;

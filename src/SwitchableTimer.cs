@@ -38,12 +38,12 @@ public class SwitchableTimer {
 
     public bool Switch(string state) {
         if (IsInState(state)) return false; // No state changed
-        TimeInfo currentState;
+        TimeInfo outgoing;
         // Banks the outgoing state's time before the switch; the empty starting state has no
         // entry.
-        if (states.TryGetValue(this.currentState, out currentState)) {
-            currentState.last = LastDuration(this.currentState);
-            currentState.total += currentState.last;
+        if (states.TryGetValue(this.currentState, out outgoing)) {
+            outgoing.last = LastDuration(this.currentState);
+            outgoing.total += outgoing.last;
         }
         this.currentState = state;
         if (!states.ContainsKey(state)) {
